@@ -43,7 +43,7 @@ public static class Home
         foreach (string last in new[] { "A9", "B3", "C2" })
         {
             string list = "UI/Bag/Food" + last[0];
-            Add(list).transform.localPosition = UIHome.BagOutside;
+            Add(list);
             for (char i = '1'; i <= last[1]; i++)
             {
                 AddImage(list + "/" + last[0] + i);
@@ -62,7 +62,8 @@ public static class Home
             Add("UI/Fruits/NewFruits/NewFruit_" + fruit + "/Text").AddComponent<Text>();
         }
         // Panels start off-screen; the pet and the rugs on screen.
-        foreach (string panel in new[] { "UI/Bag", "UI/BackedFruits", "UI/Fruits", "UI/Fruits/NewFruits" })
+        foreach (string panel in new[] { "UI/Bag", "UI/Bag/FoodA", "UI/Bag/FoodB", "UI/Bag/FoodC", "UI/BackedFruits",
+            "UI/Fruits", "UI/Fruits/NewFruits" })
         {
             GameObject.Find(panel).transform.localPosition = UIHome.BagOutside;
         }
