@@ -48,10 +48,9 @@ public class UIFruits : MonoBehaviour
     // 关闭新水果窗口和水果窗口，小蛋回到原位
     public void NewFruitsOutside()
     {
-        // This closes the panels opened by GiftFruits but leaves the rugs outside, unlike
-        // FruitsOutside, which also brings them back in.
         NewFruits.transform.localPosition = UIHome.BagOutside;
         Fruits.transform.localPosition    = UIHome.BagOutside;
+        UIFunctions.Rugs.transform.localPosition = UIFunctions.RugsInside;
         UIFunctions.Eggy.transform.localPosition = UIFunctions.EggyInside;
     }
 

@@ -242,6 +242,8 @@ public class HomeTests
                 totals[i] = TextOf("UI/Fruits/Fruit_" + "ABCDE"[i] + "/FruitNum");
                 Assert.Equal((80 + gift).ToString(), totals[i]);
             }
+            Home.Tap("UI/Fruits/NewFruits/NewFruitsClose");
+            Assert.Equal(UIFunctions.RugsInside, Position("BackgroundImg/Rugs"));
 
             Home.Load();
             for (int i = 0; i < 5; i++)
