@@ -153,25 +153,21 @@ public class UIHome : MonoBehaviour
             Foods_Id = FoodA_Id + FoodB_Id + FoodC_Id;
             SaveGame.Save<string>("Foods_Id", Foods_Id);
 
-            int EggyRandom;
             long EggyRandomTime;
             // Trip length depends only on slot C. Random.Range with ints excludes the maximum, so
             // C1 gives 43200..53999, C2 gives 86400..107999, and no C food gives 25200..28799. If
             // the units are seconds, these are 12-15 h, 24-30 h and 7-8 h.
             if (FoodC_Id == "C1")
             {
-                EggyRandom = UnityEngine.Random.Range(43200, 54000);
-                EggyRandomTime = EggyRandom;
+                EggyRandomTime = UnityEngine.Random.Range(43200, 54000);
             }
             else if (FoodC_Id == "C2")
             {
-                EggyRandom = UnityEngine.Random.Range(86400, 108000);
-                EggyRandomTime = EggyRandom;
+                EggyRandomTime = UnityEngine.Random.Range(86400, 108000);
             }
             else
             {
-                EggyRandom = UnityEngine.Random.Range(25200, 28800);
-                EggyRandomTime = EggyRandom;
+                EggyRandomTime = UnityEngine.Random.Range(25200, 28800);
             }
 
             // The pet leaves 600 units after the current OldTime, so it stays at home for a short
