@@ -155,8 +155,8 @@ public class UIHome : MonoBehaviour
 
             long EggyRandomTime;
             // Trip length depends only on slot C. Random.Range with ints excludes the maximum, so
-            // C1 gives 43200..53999, C2 gives 86400..107999, and no C food gives 25200..28799. If
-            // the units are seconds, these are 12-15 h, 24-30 h and 7-8 h.
+            // C1 gives 43200..53999, C2 gives 86400..107999, and no C food gives 25200..28799 seconds,
+            // that is 12-15 h, 24-30 h and 7-8 h.
             if (FoodC_Id == "C1")
             {
                 EggyRandomTime = UnityEngine.Random.Range(43200, 54000);
@@ -170,12 +170,12 @@ public class UIHome : MonoBehaviour
                 EggyRandomTime = UnityEngine.Random.Range(25200, 28800);
             }
 
-            // The pet leaves 600 units after the current OldTime, so it stays at home for a short
+            // The pet leaves 600 seconds after the current OldTime, so it stays at home for a short
             // while after confirming. WhereIsEggy still spawns it before EggyLeaveTime.
             EggyLeaveTime = UIFunctions.OldTime + 600;
             SaveGame.Save("EggyLeaveTime", EggyLeaveTime);
 
-            // The return time counts from OldTime, not from the leave time. The 600-unit delay is
+            // The return time counts from OldTime, not from the leave time. The 600-second delay is
             // therefore part of the trip length, not added to it.
             EggyBackTime = UIFunctions.OldTime + EggyRandomTime;
             SaveGame.Save("EggyBackTime", EggyBackTime);
